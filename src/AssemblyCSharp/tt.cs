@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// Holds nothing but an empty public constructor.
+	/// </summary>
+	public class tt {
+		public tt () {}
+	}
+}

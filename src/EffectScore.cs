@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class EffectScore : MonoBehaviour {
+	UILabel label;
+	public string value;
+	// Use this for initialization
+	void Start () {
+		label = GetComponentInChildren<UILabel>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	 
+		if(label){
+			label.text = value.ToString();
+		}
+	}
+	
+	/// <summary>
+	/// Destroys the whole popup object, not just this component.
+	/// </summary>
+	public void Finish(){
+		DestroyObject(this.gameObject);
+	}
+}

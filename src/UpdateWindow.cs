@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class UpdateWindow : MonoBehaviour {
+
+	public UILabel l_updatenotice;
+	public UILabel l_yes;
+	public UILabel l_no;
+
+	public Camera uiCamera;
+
+	// Use this for initialization
+	void Start () {	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// The labels are refreshed every frame, so a language change shows while the window is
+		// open.
+		l_updatenotice.text = LanguageManager.Text(25);
+		l_yes.text = LanguageManager.Text(26);
+		l_no.text = LanguageManager.Text(27);
+	}
+	/// <summary>
+	/// Hides the window before calling MainManager.Exit.
+	/// </summary>
+	public void CloseWindow(){
+		gameObject.SetActive(false);
+		MainManager.Instance.Exit();
+	}
+}
