@@ -178,7 +178,7 @@ public class MusicManager : MonoBehaviour {
 		PlayerPrefs.SetInt("Song",song_pivot);
 	}
 	/// <summary>
-	/// Wraps below 0 to the last song. Unlike LoadNextSong, it does not store the index.
+	/// Wraps below 0 to the last song, then stores the index as LoadNextSong does.
 	/// </summary>
 	public void LoadPrevSong(){
 		song_pivot--;
@@ -188,6 +188,8 @@ public class MusicManager : MonoBehaviour {
 			|| list_song.Count == 1) {
 			LoadSong(list_song[rand]);
 		}
+		MainManager.Instance.m_current_song = song_pivot;
+		PlayerPrefs.SetInt("Song",song_pivot);
 	}
 	
 	/// <summary>

@@ -11,6 +11,7 @@ public class SoundManager : MonoBehaviour {
 	private static SoundManager _instance;
 	AudioSource[] effectSource = new AudioSource[MAX_NOTE];
 	AudioClip[] snd = new AudioClip[MAX_NOTE];
+	AudioSource bgm;
 	public bool EnableSound;
 	Dictionary<string, int> dicSound = new Dictionary<string, int> ();
 	
@@ -26,8 +27,8 @@ public class SoundManager : MonoBehaviour {
 			pauseBGM ();
 			EnableSound = false;	
 		} else {
-			resumeBGM ();
 			EnableSound = true;	
+			resumeBGM ();
 		}
 	}
 	
@@ -123,6 +124,11 @@ public class SoundManager : MonoBehaviour {
 			effectSource[sound_pivot] = new AudioSource ();
 			effectSource[sound_pivot] = aSource;
 			effectSource [sound_pivot].volume = 1.0f;
+			
+			bgm = gameObject.AddComponent<AudioSource>();
+			bgm.playOnAwake = false;
+			bgm.loop = true;
+			bgm.clip = Resources.Load ("Sounds/bgm") as AudioClip;
 	}
 	
 	/// <summary>
@@ -200,19 +206,23 @@ public class SoundManager : MonoBehaviour {
 	
 	public void PlayBGM(){	
 		if (EnableSound == false) return;	
-
+		bgm.Play ();
 	}
 	
 	public void StopBGM(){
 		if (EnableSound == false) return;
-
+		bgm.Stop ();
 	}
 	public void pauseBGM(){
 		if (EnableSound == false) return;
-
+		bgm.Pause ();
 	}
+	/// <summary>
+	/// Plays again only what the music option leaves on.
+	/// </summary>
 	public void resumeBGM(){
 		if (EnableSound == false) return;
-
+		if (MainManager.Instance.MusicOn)
+			bgm.Play ();
 	}
 }
