@@ -44,7 +44,7 @@ public class MainManager : MonoBehaviour {
 	/// One cell of the board in the board's own units.
 	/// </summary>
 	public const float CELL = 90f;
-	public static readonly string[] LANGUAGES = {"English", "French", "Korean", "Vietnamese", "Chinese", "Japanese1"};
+	static readonly string[] LANGUAGES = {"English", "French", "Korean", "Vietnamese", "Chinese", "Japanese1"};
 	
 	private static MainManager _instance;
 	
