@@ -41,11 +41,11 @@ public class GameTests
 
 	static void Start() { Tap(Tile(Block.TILE_START)); }
 
-	/// <summary>Waits for the next lit tile and returns it once it is the active one.</summary>
-	static Block NextActive()
+	/// <summary>Runs frames until a tile holds value, and returns it.</summary>
+	static Block WaitFor(int value)
 	{
-		for (int i = 0; i < 100 && !Tile(Block.TILE_ON_ACTIVE); i++) Host.Frame();
-		return Tile(Block.TILE_ON_ACTIVE);
+		for (int i = 0; i < 100 && !Tile(value); i++) Host.Frame();
+		return Tile(value);
 	}
 
 	static void Lose()
@@ -70,12 +70,12 @@ public class GameTests
 		MainManager main = Boot();
 		Start();
 		Assert.Equal(STATE.PLAYING, main.state);
-		Tap(NextActive());
+		Tap(WaitFor(Block.TILE_ON_ACTIVE));
 		Assert.Equal(new[] { "Sounds/c5" }, Host.played);
 		Assert.Equal(1, main.score);
 		Assert.Equal("Perfect", Text("EffectScore"));
 		Host.played.Clear();
-		Tap(NextActive());
+		Tap(WaitFor(Block.TILE_ON_ACTIVE));
 		Assert.Equal(new[] { "Sounds/c5" }, Host.played);
 		for (int i = 0; i < 1000 && !Tile(Block.TILE_END); i++) {
 			Block active = Tile(Block.TILE_ON_ACTIVE);
@@ -95,7 +95,7 @@ public class GameTests
 	{
 		MainManager main = Boot();
 		Start();
-		Block active = NextActive();
+		Block active = WaitFor(Block.TILE_ON_ACTIVE);
 		Player.Do("wait " + (main.DISAPEAR + 0.1f));
 		Assert.Equal(STATE.RESULT, main.state);
 		Assert.Equal(Block.TILE_ERROR, active.value);
@@ -103,9 +103,8 @@ public class GameTests
 
 		main = Boot();
 		Start();
-		NextActive();
-		for (int i = 0; i < 100 && !Tile(Block.TILE_ON); i++) Host.Frame();
-		Block early = Tile(Block.TILE_ON);
+		WaitFor(Block.TILE_ON_ACTIVE);
+		Block early = WaitFor(Block.TILE_ON);
 		Tap(early);
 		Assert.Equal(Block.TILE_ERROR, early.value);
 		Assert.Equal(STATE.RESULT, main.state);
@@ -134,9 +133,8 @@ public class GameTests
 		MainManager main = Boot(MODE.RANDOM);
 		Start();
 		Assert.Equal("Arirang", MusicManager.Instance.Song);
-		NextActive();
-		for (int i = 0; i < 100 && !Tile(Block.TILE_ON); i++) Host.Frame();
-		Block lit = Tile(Block.TILE_ON);
+		WaitFor(Block.TILE_ON_ACTIVE);
+		Block lit = WaitFor(Block.TILE_ON);
 		Player.Do("wait " + (main.DISAPEAR + 0.1f));
 		Assert.Equal(Block.TILE_OFF, lit.value);
 		Assert.Equal(STATE.PLAYING, main.state);
@@ -340,7 +338,7 @@ public class GameTests
 	{
 		Boot();
 		Start();
-		Tap(NextActive());
+		Tap(WaitFor(Block.TILE_ON_ACTIVE));
 		Assert.NotNull(GameObject.Find("EffectScore"));
 		Player.Do("wait 0.5");
 		Assert.Null(GameObject.Find("EffectScore"));
