@@ -50,8 +50,8 @@ public class MusicManager : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Each line of the song list must read "name/file/leaderboard". The file field names a note
-	/// text under Songs/. isLoadComplete turns true only after every line has been added.
+	/// Each non-blank line of the song list must read "name/file/leaderboard". The file field names
+	/// a note text under Songs/. isLoadComplete turns true only after every line has been added.
 	/// </summary>
 	void Awake() {
 		TextAsset txt = Resources.Load("Songs/Songs") as TextAsset;
@@ -62,6 +62,7 @@ public class MusicManager : MonoBehaviour {
 				// clean fields.
 				var line = arr[i].Replace('\r',' ');
 				line = line.Trim();
+				if(line.Length == 0) continue;
 				string[] fields = line.Split('/');
 				Debug.Log(fields[0]+"__"+fields[1]+"__"+fields[2]);
 				AddSong(fields[0],LoadTextFile(fields[1]),fields[2]);

@@ -171,6 +171,8 @@ public class GameTests
 	{
 		Boot();
 		MusicManager music = MusicManager.Instance;
+		// Songs.txt ends with a newline; the blank line after it is skipped.
+		Assert.True(music.isLoadComplete);
 		Assert.Equal(new[] { "Twinkle Star", "Arirang" }, music.list_song);
 		Player.Do("tap Next");
 		Assert.Equal("Arirang", music.Song);
