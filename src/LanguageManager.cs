@@ -304,7 +304,7 @@ public class LanguageManager
 				pack[LANG_ON] = "On";
 				pack[LANG_OFF] = "Off";
 				
-				pack[LANG_MOVE] = "MODE";
+				pack[LANG_MOVE] = "MOVE";
 				pack[LANG_SCORE] = "SCORE";
 				pack[LANG_BEST] = "BEST";
 				pack[LANG_RESTART] = "Try Again?";
