@@ -135,6 +135,8 @@ public class GameTests
 		Assert.Equal("Arirang", MusicManager.Instance.Song);
 		WaitFor(Block.TILE_ON_ACTIVE);
 		Block lit = WaitFor(Block.TILE_ON);
+		// With the song's notes used up, no new tile takes the cell again.
+		while (MusicManager.Instance.NextNote() != "none") { }
 		Player.Do("wait " + (main.DISAPEAR + 0.1f));
 		Assert.Equal(Block.TILE_OFF, lit.value);
 		Assert.Equal(STATE.PLAYING, main.state);
