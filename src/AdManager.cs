@@ -14,8 +14,7 @@ public class AdManager : MonoBehaviour
         // On Android the back button arrives as Escape.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            GoogleMobileAdsPlugin.HideBannerView();
-            Application.LoadLevel("Main");
+            Close();
         }
     }
 
