@@ -14,13 +14,13 @@ public class SuccessWindow : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A win shows text 23 and a loss shows text 21.
+	/// A win shows LANG_GAMEWIN and a loss shows LANG_GAMEOVER.
 	/// </summary>
 	public void SetResult(bool win, int score){
 		if (win) {	
-			l_gameover.text = LanguageManager.Text(23);
+			l_gameover.text = LanguageManager.Text(LanguageManager.LANG_GAMEWIN);
 		} else {
-			l_gameover.text= LanguageManager.Text(21);
+			l_gameover.text= LanguageManager.Text(LanguageManager.LANG_GAMEOVER);
 		}
 		l_no.text = score.ToString();
 	}

@@ -16,9 +16,9 @@ public class UpdateWindow : MonoBehaviour {
 	void Update () {
 		// The labels are refreshed every frame, so a language change shows while the window is
 		// open.
-		l_updatenotice.text = LanguageManager.Text(25);
-		l_yes.text = LanguageManager.Text(26);
-		l_no.text = LanguageManager.Text(27);
+		l_updatenotice.text = LanguageManager.Text(LanguageManager.LANG_UPDATENOTICE);
+		l_yes.text = LanguageManager.Text(LanguageManager.LANG_UPDATE);
+		l_no.text = LanguageManager.Text(LanguageManager.LANG_LATER);
 	}
 	/// <summary>
 	/// Hides the window before calling MainManager.Exit.

@@ -43,56 +43,56 @@ public class WindowOption : MonoBehaviour {
 		}
 		// The labels are rebuilt from MainManager state each frame, so they follow changes made
 		// elsewhere.
-		l_language.text = LanguageManager.Text(28);
+		l_language.text = LanguageManager.Text(LanguageManager.LANG_LANGUAGE);
 		language.color = orange;
-		language.text = LanguageManager.Text(0);
-		// Sound and music share on/off texts 16 and 17. Off is shown in black.
+		language.text = LanguageManager.Text(LanguageManager.LANG_LANG);
+		// Sound and music share the LANG_ON and LANG_OFF texts. Off is shown in black.
 		if (MainManager.Instance.SoundOn == true) {
 			sound.color = orange;
-			sound.text = LanguageManager.Text(16);
+			sound.text = LanguageManager.Text(LanguageManager.LANG_ON);
 		} else {
 			sound.color = Color.black;
-			sound.text = LanguageManager.Text(17);
+			sound.text = LanguageManager.Text(LanguageManager.LANG_OFF);
 		}
 		
 		if (MainManager.Instance.MusicOn == true) {
 			music.color = orange;
-			music.text = LanguageManager.Text(16);
+			music.text = LanguageManager.Text(LanguageManager.LANG_ON);
 		} else {
 			music.color = Color.black;
-			music.text = LanguageManager.Text(17);
+			music.text = LanguageManager.Text(LanguageManager.LANG_OFF);
 		}
 		
-		// Levels 0 to 3 show texts 11, 12 and 13; level 3 reuses 13 with "x2". Any other value
-		// leaves the label unchanged.
-		if (MainManager.Instance.m_level == 0) {
+		// SLOW, MEDIUM and FAST show their LANG_ANIMATION_ texts; FAST2 reuses the fast one with
+		// "x2". Any other value leaves the label unchanged.
+		if (MainManager.Instance.m_level == LEVEL.SLOW) {
 			speed.color = orange;
-			speed.text = LanguageManager.Text(11);
-		} else if (MainManager.Instance.m_level == 1) {
+			speed.text = LanguageManager.Text(LanguageManager.LANG_ANIMATION_SLOW);
+		} else if (MainManager.Instance.m_level == LEVEL.MEDIUM) {
 			speed.color = orange;
-			speed.text = LanguageManager.Text(12);
-		} else if(MainManager.Instance.m_level == 2) {
+			speed.text = LanguageManager.Text(LanguageManager.LANG_ANIMATION_MEDIUM);
+		} else if(MainManager.Instance.m_level == LEVEL.FAST) {
 			speed.color = orange;
-			speed.text = LanguageManager.Text(13);
-		} else if(MainManager.Instance.m_level == 3) {
+			speed.text = LanguageManager.Text(LanguageManager.LANG_ANIMATION_FAST);
+		} else if(MainManager.Instance.m_level == LEVEL.FAST2) {
 			speed.color = orange;
-			speed.text = LanguageManager.Text(13)+"x2";
+			speed.text = LanguageManager.Text(LanguageManager.LANG_ANIMATION_FAST)+"x2";
 		} 
 		
-		// m_difficult counts from 1: values 1 to 4 show texts 34 to 37. Other values leave the
-		// label unchanged.
-		if (MainManager.Instance.m_difficult == 1) {
+		// m_difficult counts from 1: EASY to ADVANCED show the four LANG_DIFFICULTY_ texts. Other
+		// values leave the label unchanged.
+		if (MainManager.Instance.m_difficult == DIFFICULT.EASY) {
 			difficult.color = orange;
-			difficult.text = LanguageManager.Text(34);
-		} else if (MainManager.Instance.m_difficult == 2) {
+			difficult.text = LanguageManager.Text(LanguageManager.LANG_DIFFICULTY_BEGINNER);
+		} else if (MainManager.Instance.m_difficult == DIFFICULT.MEDIUM) {
 			difficult.color = orange;
-			difficult.text = LanguageManager.Text(35);
-		} else if(MainManager.Instance.m_difficult == 3) {
+			difficult.text = LanguageManager.Text(LanguageManager.LANG_DIFFICULTY_INTERMEDIATE);
+		} else if(MainManager.Instance.m_difficult == DIFFICULT.HARD) {
 			difficult.color = orange;
-			difficult.text = LanguageManager.Text(36);
-		} else if(MainManager.Instance.m_difficult == 4) {
+			difficult.text = LanguageManager.Text(LanguageManager.LANG_DIFFICULTY_SUPERIOR);
+		} else if(MainManager.Instance.m_difficult == DIFFICULT.ADVANCED) {
 			difficult.color = orange;
-			difficult.text = LanguageManager.Text(37);
+			difficult.text = LanguageManager.Text(LanguageManager.LANG_DIFFICULTY_EXPERT);
 		}
 	}
 }
