@@ -286,11 +286,11 @@ public class Block : MonoBehaviour {
 			string mnote = MusicManager.Instance.NextNote();
 			if(mnote.Equals("end")) { MainManager.Instance.GameOver(true);return true;}
 			
-			string[] ss =mnote.Split('|');
-			foreach(string i in ss)
+			string[] notes =mnote.Split('|');
+			foreach(string note in notes)
 			{
-				SoundManager.Instance.PlaySoundDic (i);
-				Debug.Log("PlaySoundDic "+mnote+" i:"+i + "  time "+Time.time);
+				SoundManager.Instance.PlaySoundDic (note);
+				Debug.Log("PlaySoundDic "+mnote+" i:"+note + "  time "+Time.time);
 			}
 			
 			value = TILE_FREE;

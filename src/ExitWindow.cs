@@ -21,11 +21,10 @@ public class ExitWindow : MonoBehaviour {
 		
 		// A click that hits no collider closes the window; a click on any collider keeps it open.
 		if (Input.GetMouseButtonDown(0)) {
-			bool hit =false;
 			Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hitt;
-			if(Physics.Raycast(ray, out hitt, float.PositiveInfinity)) {
-				if( hitt.collider.gameObject.layer == 8 ) {
+			RaycastHit hit;
+			if(Physics.Raycast(ray, out hit, float.PositiveInfinity)) {
+				if( hit.collider.gameObject.layer == 8 ) {
 					
 				}
 			}else {

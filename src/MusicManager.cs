@@ -151,14 +151,14 @@ public class MusicManager : MonoBehaviour {
 	/// An index past the end wraps to 0. The song is reloaded only if it differs from the current
 	/// one, so the current one keeps its note position.
 	/// </summary>
-	public void LoadSong(int pivot){
-		if(pivot >= list_song.Count) pivot = 0;
-		int rand = pivot;
+	public void LoadSong(int index){
+		if(index >= list_song.Count) index = 0;
+		int rand = index;
 		if (current_song_name.Equals (list_song [rand]) == false 
 		    || list_song.Count == 1) {
 			LoadSong(list_song[rand]);
 		}
-		song_pivot = pivot;
+		song_pivot = index;
 	}
 	
 	

@@ -135,8 +135,8 @@ public class SoundManager : MonoBehaviour {
 	/// The clip is stored before the duplicate check. A duplicate key does not advance the index,
 	/// so the next load overwrites that slot.
 	/// </summary>
-	private void LoadSound(string d,string key){
-		snd[sound_pivot]  = Resources.Load ("Sounds/"+d) as AudioClip;
+	private void LoadSound(string file,string key){
+		snd[sound_pivot]  = Resources.Load ("Sounds/"+file) as AudioClip;
 		if (dicSound.ContainsKey(key)) {
 			Debug.Log("already "+key);
 			return;
