@@ -12,7 +12,7 @@ public class EffectScore : MonoBehaviour {
 	void Update () {
 	 
 		if(label){
-			label.text = value.ToString();
+			label.text = value;
 		}
 	}
 	

@@ -153,10 +153,9 @@ public class MusicManager : MonoBehaviour {
 	/// </summary>
 	public void LoadSong(int index){
 		if(index >= list_song.Count) index = 0;
-		int rand = index;
-		if (current_song_name.Equals (list_song [rand]) == false 
+		if (current_song_name.Equals (list_song [index]) == false 
 		    || list_song.Count == 1) {
-			LoadSong(list_song[rand]);
+			LoadSong(list_song[index]);
 		}
 		song_pivot = index;
 	}
@@ -170,10 +169,9 @@ public class MusicManager : MonoBehaviour {
 		song_pivot++;
 		if(song_pivot >= list_song.Count) song_pivot = 0;
 
-		int rand = song_pivot;
-		if (current_song_name.Equals (list_song [rand]) == false 
+		if (current_song_name.Equals (list_song [song_pivot]) == false 
 		    || list_song.Count == 1) {
-			LoadSong(list_song[rand]);
+			LoadSong(list_song[song_pivot]);
 		}
 		MainManager.Instance.m_current_song = song_pivot;
 		PlayerPrefs.SetInt("Song",song_pivot);
@@ -184,10 +182,9 @@ public class MusicManager : MonoBehaviour {
 	public void LoadPrevSong(){
 		song_pivot--;
 		if(song_pivot < 0) song_pivot = list_song.Count-1;
-		int rand = song_pivot;
-		if (current_song_name.Equals (list_song [rand]) == false 
+		if (current_song_name.Equals (list_song [song_pivot]) == false 
 			|| list_song.Count == 1) {
-			LoadSong(list_song[rand]);
+			LoadSong(list_song[song_pivot]);
 		}
 		MainManager.Instance.m_current_song = song_pivot;
 		PlayerPrefs.SetInt("Song",song_pivot);

@@ -121,7 +121,6 @@ public class SoundManager : MonoBehaviour {
 				sound_pivot = 0;
 			AudioSource aSource =  gameObject.AddComponent<AudioSource>();
 			aSource.playOnAwake = false;
-			effectSource[sound_pivot] = new AudioSource ();
 			effectSource[sound_pivot] = aSource;
 			effectSource [sound_pivot].volume = 1.0f;
 			

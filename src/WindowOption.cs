@@ -12,9 +12,9 @@ public class WindowOption : MonoBehaviour {
 	public Camera uiCamera;
 	
 	/// <summary>
-	/// Orange marks active values, about RGB 246,127,0 out of 255.
+	/// Orange marks active values: RGB 246,127,0 out of 255.
 	/// </summary>
-	Color orange =  new Color(0.96470588235294117647058823529412f,0.49803921568627450980392156862745f,0,1 );
+	Color orange =  new Color(246.0f/255.0f,127.0f/255.0f,0,1);
 	// Use this for initialization
 	void Start () {
 	
